@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//Runtime platform management
+public class PlatformManager : MonoBehaviour {
+	private void Awake() {
+	}
+}
