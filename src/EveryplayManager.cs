@@ -45,6 +45,7 @@ public class EveryplayManager : MonoBehaviour {
 	}
 
 	private void CreateThumbnails() {
+		StartCoroutine(CaptureThumbnails());
 	}
 
 	private IEnumerator CaptureThumbnails() {

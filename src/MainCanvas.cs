@@ -368,7 +368,7 @@ public class MainCanvas : MonoBehaviour
     private void InstanceFeedbackMenu(FeedbackEventArgs e)
     {
         // Only an Open state creates the menu; other states are ignored here.
-        if (e.State == CanvasGroupFader.GroupState.Open)
+        if (e.State == FeedbackState.Open)
         {
             Instantiate(PfbFeedbackMenu.gameObject, transform, false);
         }

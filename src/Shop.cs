@@ -237,7 +237,7 @@ public class Shop : MonoBehaviour, IStoreListener
     private static string GetDiscount(decimal discounted, decimal normal)
     {
         return normal == 0 || normal < discounted ?
-            GetDiscount(0) : GetDiscount((1 - (discounted / normal)) * 100);
+            GetDiscount(0m) : GetDiscount((1 - (discounted / normal)) * 100);
     }
 
     
@@ -611,89 +611,22 @@ public class Shop : MonoBehaviour, IStoreListener
     
     
     /// <summary>
-    /// Grant the product named by the ID and mark an IAP as owned
+    /// Ask the store to buy the product named by the ID, behind a wait overlay that the store's
+    /// answer removes; the product is granted in ProcessPurchase
     /// </summary>
     /// <param name="productId">The name of the product space</param>
     private void BuyProductId(string productId)
     {
-        if (productId.StartsWith(PrefixAvatar))
+        if (IsInit())
         {
-            var avatarIdx = Convert.ToInt32(productId.Substring(PrefixAvatar.Length));
-            Avatars.SetUnlocks(avatarIdx);
-
-            if (avatarIdx == Avatars.Idx)
-            {
-                Avatars.FireNewSelection();
-            }
-        }
-        else if (productId.StartsWith(PrefixPack))
-        {
-            if (String.Equals(productId, GetPid(ShopItem.PackAnimal1), StringComparison.OrdinalIgnoreCase))
-            {
-                Avatars.SetUnlocks(IdxAnimals1);
-            }
-            else if (String.Equals(productId, GetPid(ShopItem.PackAnimal2), StringComparison.OrdinalIgnoreCase))
-            {
-                Avatars.SetUnlocks(IdxAnimals2);
-            }
-            else if (String.Equals(productId, GetPid(ShopItem.PackAnime1), StringComparison.OrdinalIgnoreCase))
-            {
-                Avatars.SetUnlocks(IdxAnime1);
-            }
-            else if (String.Equals(productId, GetPid(ShopItem.PackHalloween1), StringComparison.OrdinalIgnoreCase))
-            {
-                Avatars.SetUnlocks(IdxHalloween1);
-            }
-            else if (String.Equals(productId, GetPid(ShopItem.PackHero1), StringComparison.OrdinalIgnoreCase))
-            {
-                Avatars.SetUnlocks(IdxHeroes1);
-            }
-            else if (String.Equals(productId, GetPid(ShopItem.PackOriental1), StringComparison.OrdinalIgnoreCase))
-            {
-                Avatars.SetUnlocks(IdxOriental1);
-            }
-            else if (String.Equals(productId, GetPid(ShopItem.PackVillain1), StringComparison.OrdinalIgnoreCase))
-            {
-                Avatars.SetUnlocks(IdxVillains1);
-            }
-            else if (String.Equals(productId, GetPid(ShopItem.PackWinter1), StringComparison.OrdinalIgnoreCase))
-            {
-                Avatars.SetUnlocks(IdxWinter1);
-            }
-            else if (String.Equals(productId, GetPid(ShopItem.PackYummy1), StringComparison.OrdinalIgnoreCase))
-            {
-                Avatars.SetUnlocks(IdxYummy1);
-            }
-            else
-            {
-                LogWrap.LogError($"Purchased an unhandled avatar pack {productId}");
-            }
-        }
-        else if (productId.StartsWith(PrefixShield))
-        {
-            if (String.Equals(productId, GetPid(ShopItem.Shield10), StringComparison.OrdinalIgnoreCase))
-            {
-                EventManager.FireShieldShower(new ShieldShowerEventArgs(10));
-            }
-            else if (String.Equals(productId, GetPid(ShopItem.Shield100), StringComparison.OrdinalIgnoreCase))
-            {
-                EventManager.FireShieldShower(new ShieldShowerEventArgs(100, 5));
-            }
-            else if (String.Equals(productId, GetPid(ShopItem.Shield1000), StringComparison.OrdinalIgnoreCase))
-            {
-                EventManager.FireShieldShower(new ShieldShowerEventArgs(1000, 25));
-            }
-            else
-            {
-                LogWrap.LogError($"Purchased an unhandled shield pack {productId}");
-            }
+            EventManager.FireWait(new WaitEventArgs(true, productId));
+            StoreController.InitiatePurchase(productId);
         }
         else
         {
-            LogWrap.LogError($"Purchase failed - unrecognised product {productId}");
+            EventManager.FireModalMsg(new ModalMsgEventArgs(true, "Err", "ErrStore"));
+            Init();
         }
-
-        SetIapOwned();
     }
 
 

@@ -1,0 +1,8 @@
+/// <summary>
+/// The kind of a challenge event.
+/// </summary>
+public enum Chal
+{
+    Start,
+    End
+}

@@ -1,0 +1,7 @@
+namespace Crystal
+{
+    public enum AudCat
+    {
+        Sfx
+    }
+}

@@ -1,0 +1,9 @@
+public class FeedbackEventArgs
+{
+    public FeedbackEventArgs(FeedbackState state)
+    {
+        State = state;
+    }
+
+    public FeedbackState State { get; }
+}

@@ -1,0 +1,5 @@
+public enum FeedbackState
+{
+    Open,
+    Close
+}

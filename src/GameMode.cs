@@ -1,0 +1,7 @@
+public enum GameMode
+{
+    Endless,
+    Scream,
+    Versus,
+    Challenge
+}

@@ -1,0 +1,9 @@
+public class MatchmakeEventArgs
+{
+    public MatchmakeEventArgs(int anteId)
+    {
+        AnteId = anteId;
+    }
+
+    public int AnteId { get; }
+}

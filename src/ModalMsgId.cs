@@ -1,0 +1,5 @@
+public enum ModalMsgId
+{
+    None,
+    WhatsNew
+}

@@ -1,0 +1,9 @@
+public class NotifyEventArgs
+{
+    public NotifyEventArgs(bool enable)
+    {
+        Enable = enable;
+    }
+
+    public bool Enable { get; }
+}

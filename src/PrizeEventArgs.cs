@@ -1,0 +1,9 @@
+public class PrizeEventArgs
+{
+    public PrizeEventArgs(bool open)
+    {
+        Open = open;
+    }
+
+    public bool Open { get; }
+}

@@ -1,0 +1,9 @@
+public class PromoEventArgs
+{
+    public PromoEventArgs(PromoItem[] items)
+    {
+        Items = items;
+    }
+
+    public PromoItem[] Items { get; }
+}

@@ -1,0 +1,9 @@
+public class PurchasedEventArgs
+{
+    public PurchasedEventArgs(string productId)
+    {
+        ProductId = productId;
+    }
+
+    public string ProductId { get; }
+}

@@ -1,0 +1,9 @@
+public class VideoEndEventArgs
+{
+    public VideoEndEventArgs(VideoResult result)
+    {
+        Result = result;
+    }
+
+    public VideoResult Result { get; }
+}

@@ -1,0 +1,6 @@
+public enum VideoResult
+{
+    Succeeded,
+    Skipped,
+    Failed
+}
