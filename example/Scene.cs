@@ -41,6 +41,7 @@ public static class Scene
         Player = new GameObject("Player") { tag = "Player" };
         GameObject ragdoll = Child(Player, "Ragdoll");
         Host.Set(Player.AddComponent<PlayerRagdoll>(), "TfmRagdoll", ragdoll.transform);
+        Player.AddComponent<Revive>();
         Host.Set(new GameObject("Intro").AddComponent<PlayerIntro>(), "Length", 3f);
         new GameObject("Gradient").AddComponent<TweenCollection>().gameObject.AddComponent<MainGradient>();
         Prize = PrizeMachine();
@@ -81,23 +82,25 @@ public static class Scene
     /// <summary> A tween whose outro ends in the given call, as the prefabs wire it. </summary>
     private static TweenCollection Tween(GameObject go, float inTime, float outTime, UnityAction onOutEnd)
     {
-        TweenCollection twn = go.GetComponent<TweenCollection>() ?? go.AddComponent<TweenCollection>();
-        Host.Set(twn, "InTime", inTime);
-        Host.Set(twn, "OutTime", outTime);
+        TweenCollection twn = go.AddComponent<TweenCollection>();
+        twn.InTime = inTime;
+        twn.OutTime = outTime;
         if (onOutEnd != null)
         {
-            UnityEvent end = new UnityEvent();
-            UnityEventTools.AddPersistentListener(end, onOutEnd);
-            Host.Set(twn, "OnOutEnd", end);
+            UnityEventTools.AddPersistentListener(twn.OnOutEnd, onOutEnd);
         }
         return twn;
     }
 
     private static void Back(BackMenu menu, UnityAction deactivate)
     {
-        UnityEvent back = new UnityEvent();
-        UnityEventTools.AddPersistentListener(back, deactivate);
-        Host.Set(menu, "OnBack", back);
+        UnityEventTools.AddPersistentListener(menu.OnBack, deactivate);
+    }
+
+    private static Button Click(Button button, UnityAction call)
+    {
+        UnityEventTools.AddPersistentListener(button.onClick, call);
+        return button;
     }
 
     private static Text Label(GameObject parent, string name)
@@ -231,13 +234,15 @@ public static class Scene
         Host.Set(modal, "LocBody", LocLabel(modal.gameObject, "Body"));
         Host.Set(modal, "TxtTitle", modal.transform.GetChild(0).GetComponent<Text>());
         Host.Set(modal, "TxtBody", modal.transform.GetChild(1).GetComponent<Text>());
+        Click(Add<Button>(modal.gameObject, "Close"), modal.Deactivate);
 
         PrizeMenu prize = Menu<PrizeMenu>(canvas, "PfbPrizeMenu");
-        Host.Set(prize, "BtnClose", Add<Button>(prize.gameObject, "Close"));
+        Host.Set(prize, "BtnClose", Click(Add<Button>(prize.gameObject, "Close"), prize.Deactivate));
 
         PromoMenu promo = Menu<PromoMenu>(canvas, "PfbPromoMenu");
         Host.Set(promo, "LocPromo", LocLabel(promo.gameObject, "Msg"));
         Host.Set(promo, "ImgPromo", Add<Image>(promo.gameObject, "Icon"));
+        Click(Add<Button>(promo.gameObject, "Claim"), promo.ClkClaim);
 
         QuestMenu quest = Menu<QuestMenu>(canvas, "PfbQuestMenu");
         Incentive(Add<Quest>(quest.gameObject, "Quest"));
@@ -258,6 +263,7 @@ public static class Scene
         Host.Set(result, "AudResult", Add<AudioSource>(result.gameObject, "Audio"));
         Host.Set(result, "ClpWin", new AudioClip { name = "Win" });
         Host.Set(result, "ClpLose", new AudioClip { name = "Lose" });
+        Click(Add<Button>(result.gameObject, "Continue"), result.DisplayReward);
 
         VsTimerMenu timer = Menu<VsTimerMenu>(canvas, "PfbVsTimerMenu");
         Host.Set(timer, "TxtTimer", Label(timer.gameObject, "Timer"));
@@ -271,7 +277,7 @@ public static class Scene
 
     private static void Incentive(Incentive incentive)
     {
-        Host.Set(incentive, "BtnIncentive", incentive.gameObject.AddComponent<Button>());
+        Host.Set(incentive, "BtnIncentive", Click(incentive.gameObject.AddComponent<Button>(), incentive.ClkIncentive));
         Host.Set(incentive, "LocIncentive", LocLabel(incentive.gameObject, "Text"));
         Host.Set(Add<Image>(incentive.gameObject, "Img").gameObject.AddComponent<IncentiveImg>(), "SprCoin", Art("Coin"));
     }
@@ -281,7 +287,7 @@ public static class Scene
         menu.gameObject.tag = "MainMenu";
         AvatarPanel avatars = Add<AvatarPanel>(menu.gameObject, "Avatars");
         PlayBuy play = Add<PlayBuy>(menu.gameObject, "PlayBuy");
-        play.gameObject.AddComponent<Button>();
+        Click(play.gameObject.AddComponent<Button>(), play.ClkPlayBuy);
         Host.Set(play, "PnlMainMenu", menu);
         Host.Set(play, "PnlAvatars", avatars);
         Host.Set(play, "ImgPlay", Add<Image>(play.gameObject, "Img"));
@@ -300,13 +306,13 @@ public static class Scene
         Host.Set(item, "ImgItem", Add<Image>(go, "Thumb"));
         Host.Set(item, "TxtDiscount", Label(go, "Discount"));
         Button buy = Add<Button>(go, "Buy");
-        Host.Set(item, "BtnBuy", buy);
+        Host.Set(item, "BtnBuy", Click(buy, item.Buy));
         Host.Set(item, "ImgBuy", Add<Image>(buy.gameObject, "Icon"));
         Host.Set(item, "TxtBuy", Label(buy.gameObject, "Price"));
         Text txtNew = Label(go, "New");
         txtNew.gameObject.SetActive(false);
         Host.Set(item, "TxtNew", txtNew);
-        Host.Set(item, "BtnInfo", Add<Button>(go, "Info"));
+        Host.Set(item, "BtnInfo", Click(Add<Button>(go, "Info"), item.ClkInfo));
         foreach (string spr in new[] { "SprOwned", "SprLocked", "SprPurchase", "SprPackAnimal1", "SprPackAnimal2",
             "SprPackAnime1", "SprPackHalloween1", "SprPackHero1", "SprPackOriental1", "SprPackVillain1",
             "SprPackWinter1", "SprPackYummy1", "SprShield10", "SprShield100", "SprShield1000" })
