@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Object): names, Instantiate, Destroy, and Unity's "fake null" (a
-using System.Collections.Generic;
 // destroyed object compares equal to null).
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
