@@ -54,8 +54,10 @@ public static class QuestTracker
             Progress = ( PlayerPrefs.HasKey( KeyProgress ) ? Crypto.DecryptInt32( PlayerPrefs.GetString( KeyProgress ) ) : -1 );
             Target = ( PlayerPrefs.HasKey( KeyTarget ) ? Crypto.DecryptInt32( PlayerPrefs.GetString( KeyTarget ) ) : 0 );
             RewardAmt = ( PlayerPrefs.HasKey( KeyRewardAmt ) ? Crypto.DecryptInt32( PlayerPrefs.GetString( KeyRewardAmt ) ) : 0 );
-            // This re-subscribes the goal's event handler only while the quest is unfinished.
-            SetFixedDetails();
+            // This re-subscribes the goal's event handler only while the quest is unfinished; a
+            // cleared quest (Target 0) is not a quest, so it gets none.
+            if ( IsActive() )
+                SetFixedDetails();
         }
 
         Log();
