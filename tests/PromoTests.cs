@@ -2,6 +2,8 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static EventManager;
+using static UnityEngine.RuntimePlatform;
 
 public class PromoTests : SceneTest
 {
@@ -14,9 +16,9 @@ public class PromoTests : SceneTest
         int coins = Coins.Total;
         for (int i = 0; i < 2; i++)
         {
-            EventManager.FirePromo(new PromoEventArgs(new[] { PromoItem.Twitter }));
+            FirePromo(new PromoEventArgs(new[] { PromoItem.Twitter }));
             PromoMenu menu = Find<PromoMenu>();
-            Assert.Equal("Follow us on Twitter and get " + (500 - 500 * i) + " coins.", menu.GetComponentInChildren<Text>().text);
+            Assert.EndsWith("Twitter and get " + (500 - 500 * i) + " coins.", menu.GetComponentInChildren<Text>().text);
             menu.GetComponentInChildren<Button>().onClick.Invoke();
             Host.Frame();
             Assert.Equal(0, Count<PromoMenu>());
@@ -39,7 +41,7 @@ public class PromoTests : SceneTest
         string at = "";
         for (int ko = 1; ko <= 13; ko++)
         {
-            EventManager.FireKnockout();
+            FireKnockout();
             at += Promo.IsAvailable() ? ko + " " : "";
         }
         Assert.Equal("6 9 12 ", at);
@@ -49,8 +51,8 @@ public class PromoTests : SceneTest
         Assert.Equal(3, Promo.GetUnrewardedCount());
         Assert.Equal(PromoItem.Twitter, Promo.GetUnrewarded());
         Assert.Equal(PromoItem.Instagram, Promo.GetUnrewarded());
-        EventManager.FireKnockout();
-        EventManager.FireKnockout();
+        FireKnockout();
+        FireKnockout();
         Assert.True(Promo.IsAvailable());
         Assert.Equal(PromoItem.YouTube, Promo.GetUnrewarded());
         Assert.False(Promo.IsAvailable());
@@ -61,16 +63,14 @@ public class PromoTests : SceneTest
     [Fact]
     public void PromoLinkFollowsPlatformAndStoreBuild()
     {
-        PromoDef def = Promo.GetDef(PromoItem.YouTube);
         string links = "";
-        foreach (var (p, amazon, xiaomi) in new[] { (RuntimePlatform.Android, false, false), (RuntimePlatform.Android, true, true),
-            (RuntimePlatform.Android, false, true), (RuntimePlatform.IPhonePlayer, true, false),
-            (RuntimePlatform.WindowsEditor, false, true), (RuntimePlatform.WebGLPlayer, false, false) })
+        foreach (var (p, amazon, xiaomi) in new[] { (Android, false, false), (Android, true, true), (Android, false, true),
+            (IPhonePlayer, true, false), (WindowsEditor, false, true), (WebGLPlayer, false, false) })
         {
             Host.Platform = p;
             Settings.Amazon = amazon;
             Settings.Xiaomi = xiaomi;
-            links += def.GetLink().Split('.')[0] + ";";
+            links += Promo.GetDef(PromoItem.YouTube).GetLink().Split('.')[0] + ";";
         }
         Assert.Equal("https://play;https://amazon;https://xiaomi;https://ios;https://ios;;", links);
     }

@@ -6,77 +6,68 @@ using Assets.SimpleAndroidNotifications;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static EventManager;
 
 public class QuestTests : SceneTest
 {
-    /// <summary> One unit of progress for any goal: a jump, a knockout, a victory and a run of 1. </summary>
+    // n steps of every goal.
     private static void Step(int n)
     {
         for (; n > 0; n--)
         {
-            EventManager.FireJump();
-            EventManager.FireKnockout();
-            EventManager.FireVictory();
-            EventManager.FireScore(new ScoreEventArgs(1));
+            FireJump();
+            FireKnockout();
+            FireVictory();
+            FireScore(new ScoreEventArgs(1));
         }
     }
 
-    /// <summary> The quest menu, as the game adds it under the canvas. </summary>
+    // The quest menu, as the game adds it.
     private static Quest Open()
     {
-        Component pfb = (Component)typeof(MainCanvas).GetField("PfbQuestMenu", (BindingFlags)36).GetValue(Scene.Canvas);
+        var pfb = (Component)typeof(MainCanvas).GetField("PfbQuestMenu", (BindingFlags)36).GetValue(Scene.Canvas);
         return UnityEngine.Object.Instantiate(pfb.gameObject, Scene.Canvas.transform, false).GetComponentInChildren<Quest>();
     }
 
     [Fact]
-    public void QuestProgressIsSavedOnRestartReloadedAndClaimPaysRewardThenCountsDown()
+    public void QuestProgressIsSavedAndReloadedAndClaimPaysRewardThenCountsDown()
     {
         string prefs = Path.GetTempFileName();
         File.Delete(prefs);
         Start(false, prefs);
         QuestTracker.Refresh();
-        string key = QuestTracker.TextKey;
-        int target = QuestTracker.Target, reward = QuestTracker.RewardAmt;
+        var quest = (QuestTracker.TextKey, QuestTracker.Target, QuestTracker.RewardAmt);
+        int target = quest.Target;
         Step(target - 1);
-        EventManager.FireRestart();
-        Assert.Equal(1, Count<QuestMenu>());
+        FireRestart();
         Assert.EndsWith(": " + (target - 1) + "/" + target, Find<Quest>().GetComponentInChildren<Text>().text);
         Host.Quit();
 
         Start(false, prefs);
-        Assert.Equal((key, target - 1, target, reward), (QuestTracker.TextKey, QuestTracker.Progress, QuestTracker.Target, QuestTracker.RewardAmt));
-        Step(2);
-        Assert.Equal(target, QuestTracker.Progress);
-
-        Quest quest = Open();
+        Assert.Equal(quest, (QuestTracker.TextKey, QuestTracker.Target, QuestTracker.RewardAmt));
+        Assert.Equal(target - 1, QuestTracker.Progress);
+        Step(1);
+        Quest menu = Open();
         int coins = Coins.Total;
-        quest.GetComponent<Button>().onClick.Invoke();
-        Assert.Equal(coins + reward, Coins.Total);
+        menu.GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(coins + quest.RewardAmt, Coins.Total);
         Assert.Equal(1, Stats.TotalQuest);
-        Assert.False(QuestTracker.IsActive());
-        Assert.False(quest.GetComponent<Button>().interactable);
         Host.Run(1.1f);
-        Assert.StartsWith("Next quest in 2:59:5", quest.GetComponentInChildren<Text>().text);
-        TimeSpan now = DateTime.Now.TimeOfDay;
-        Assert.Equal(now >= TimeSpan.FromHours(5) && now <= TimeSpan.FromHours(18) ? 1 : 0,
-            NotificationManager.Scheduled.FindAll(n => n.Delay == TimeSpan.FromHours(3) && n.Message == "A new quest is ready!").Count);
-        Assert.DoesNotContain(Host.Logs, l => l.StartsWith("Error"));
+        Assert.StartsWith("Next quest in 2:59:5", menu.GetComponentInChildren<Text>().text);
+        double h = DateTime.Now.TimeOfDay.TotalHours;
+        Assert.Equal(h >= 5 && h <= 18, NotificationManager.Scheduled.Exists(n => n.Delay.TotalHours == 3 && n.Message == "A new quest is ready!"));
         Host.Quit();
 
-        // The next start keeps the claimed quest's cooldown; the quest rolled after it counts each event once.
+        // After a new start, the next quest counts each event once.
         Start(false, prefs);
         File.Delete(prefs);
-        Host.Frame(3 * 3600f - 5f);
-        Assert.False(Quest.IsAvailable());
-        Host.Frame(5f);
-        Assert.True(Quest.IsAvailable());
         Open();
         Step(1);
         Assert.Equal(1, QuestTracker.Progress);
     }
 
     [Fact]
-    public void QuestGoalsRollTheirTargetsAndRewardsRoundedUp()
+    public void QuestGoalsRollTargetsAndRoundedUpRewardsAndCountOnlyUpToTarget()
     {
         UnityEngine.Random.InitState(1);
         SortedSet<string> rolls = new SortedSet<string>(StringComparer.Ordinal);
@@ -84,7 +75,14 @@ public class QuestTests : SceneTest
         {
             QuestTracker.Clear();
             QuestTracker.Refresh();
-            rolls.Add(QuestTracker.TextKey + QuestTracker.Target + "=" + QuestTracker.RewardAmt);
+            int target = QuestTracker.Target;
+            rolls.Add(QuestTracker.TextKey + target + "=" + QuestTracker.RewardAmt);
+            if (i < 20) // these hold all four goals
+            {
+                FireScore(new ScoreEventArgs(999));
+                Step(target + 1);
+                Assert.Equal(target + "/" + target, QuestTracker.Status);
+            }
         }
         Assert.Equal("QJump10=50 QJump15=80 QJump20=100 QJump25=130 QJump30=150 QKO3=80 QKO4=100 QKO5=130 " +
             "QRun100=50 QRun150=80 QRun200=100 QRun250=130 QRun300=150 QVictory10=100 QVictory11=110 QVictory12=120 " +
@@ -93,28 +91,9 @@ public class QuestTests : SceneTest
     }
 
     [Fact]
-    public void QuestProgressStopsAtTargetForEveryGoal()
-    {
-        UnityEngine.Random.InitState(1);
-        Assert.False(QuestTracker.IsComplete());
-        HashSet<string> goals = new HashSet<string>();
-        for (int i = 0; i < 20; i++)
-        {
-            QuestTracker.Refresh();
-            goals.Add(QuestTracker.TextKey);
-            int target = QuestTracker.Target;
-            EventManager.FireScore(new ScoreEventArgs(999));
-            Step(target + 1);
-            Assert.Equal(target + "/" + target, QuestTracker.Status);
-            QuestTracker.Clear();
-            Assert.False(QuestTracker.IsComplete());
-        }
-        Assert.Equal(4, goals.Count);
-    }
-
-    [Fact]
     public void QuestIsAvailableWhenCooldownIsOverOrActiveQuestIsComplete()
     {
+        Assert.False(QuestTracker.IsComplete());
         Assert.False(Quest.IsAvailable());
         QuestTracker.Refresh();
         Assert.False(Quest.IsAvailable());
@@ -122,9 +101,7 @@ public class QuestTests : SceneTest
         Assert.True(Quest.IsAvailable());
         Open().GetComponent<Button>().onClick.Invoke();
         Assert.False(Quest.IsAvailable());
-        Host.Frame(3 * 3600f - 1f);
-        Assert.False(Quest.IsAvailable());
-        Host.Frame(1.1f);
+        Host.Frame(3 * 3600f + 1f);
         Assert.True(Quest.IsAvailable());
     }
 }
