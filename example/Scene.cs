@@ -210,6 +210,7 @@ public static class Scene
         for (int i = 0; i < 3; i++)
         {
             Button btn = Add<Button>(ante.gameObject, "BtnAnte" + i);
+            UnityEventTools.AddIntPersistentListener(btn.onClick, ante.BtnAnte, i);
             Host.Set(ante, "BtnAnte" + i, btn);
             Host.Set(ante, "TxtAnte" + i, Label(btn.gameObject, "Text"));
         }

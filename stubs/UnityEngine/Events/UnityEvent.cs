@@ -9,6 +9,8 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
+    public delegate void UnityAction<T0>(T0 arg0);
+
     public enum UnityEventCallState
     {
         Off = 0,
@@ -23,6 +25,8 @@ namespace UnityEngine.Events
         {
             public Object Target;
             public MethodInfo Method;
+            /// <summary>The argument set in the inspector, or null for a call without one.</summary>
+            public object[] Args;
             public UnityEventCallState State = UnityEventCallState.RuntimeOnly;
         }
 
@@ -54,7 +58,7 @@ namespace UnityEngine.Events
             UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
             foreach (PersistentCall call in Persistent)
             {
-                copy.Persistent.Add(new PersistentCall { Target = remap(call.Target), Method = call.Method, State = call.State });
+                copy.Persistent.Add(new PersistentCall { Target = remap(call.Target), Method = call.Method, Args = call.Args, State = call.State });
             }
             return copy;
         }
@@ -68,7 +72,7 @@ namespace UnityEngine.Events
                 {
                     try
                     {
-                        call.Method.Invoke(call.Target, null);
+                        call.Method.Invoke(call.Target, call.Args);
                     }
                     catch (TargetInvocationException e)
                     {
