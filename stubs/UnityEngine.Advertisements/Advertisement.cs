@@ -1,5 +1,5 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): a video shows until the next frame and ends with the result
-// the host set for the viewer.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): a video shows through the next frame and then ends with the
+// result the host set for the viewer.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -38,16 +38,19 @@ namespace UnityEngine.Advertisements
             return isInitialized;
         }
 
-        /// <summary>Shows the video; on the next frame it ends and the callback gets the viewer's result.</summary>
+        /// <summary>
+        /// Shows the video through the next frame (its Update sees it showing); at the start of the frame after, it
+        /// ends and the callback gets the viewer's result.
+        /// </summary>
         public static void Show(string placementId, ShowOptions options)
         {
             bool ready = IsReady(placementId);
             isShowing = ready;
-            Host.Later(() =>
+            Host.Later(() => Host.Later(() =>
             {
                 isShowing = false;
                 options?.resultCallback?.Invoke(ready ? ViewerResult : ShowResult.Failed);
-            });
+            }));
         }
     }
 }
