@@ -85,6 +85,7 @@ public class ReviveAdTests : SceneTest
         {
             Advertisement.ViewerResult = result;
             AdManager.ShowVideo(AdManager.VideoCoinsId);
+            Host.Frame();
             Assert.True(AdManager.IsVideoShowing() && EveryplayManager.IsPaused());
             Host.Frame();
             Assert.False(AdManager.IsVideoShowing() || EveryplayManager.IsPaused());
