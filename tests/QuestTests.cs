@@ -22,10 +22,10 @@ public class QuestTests : SceneTest
         }
     }
 
-    // The quest menu, as the game adds it.
+    // The quest menu, as the rest of the game adds it once a quest is complete (no caller of it is in this code).
     private static Quest Open()
     {
-        var pfb = (Component)typeof(MainCanvas).GetField("PfbQuestMenu", (BindingFlags)36).GetValue(Scene.Canvas);
+        var pfb = (Component)typeof(MainCanvas).GetField("PfbQuestMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Scene.Canvas);
         return UnityEngine.Object.Instantiate(pfb.gameObject, Scene.Canvas.transform, false).GetComponentInChildren<Quest>();
     }
 
